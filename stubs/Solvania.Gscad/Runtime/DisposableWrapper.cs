@@ -1,0 +1,37 @@
+// Stand-in for the CAD host's Solvania.Gscad.Runtime base class of every managed wrapper: it holds
+// the native pointer a wrapper stands for and whether disposing it deletes the native object.
+using System;
+
+namespace Solvania.Gscad.Runtime
+{
+    public abstract class DisposableWrapper : IDisposable
+    {
+        protected DisposableWrapper()
+        {
+        }
+
+        protected DisposableWrapper(IntPtr unmanagedPointer, bool autoDelete)
+        {
+            UnmanagedObject = unmanagedPointer;
+            AutoDelete = autoDelete;
+        }
+
+        public IntPtr UnmanagedObject { get; protected set; }
+
+        public bool AutoDelete { get; set; }
+
+        public bool IsDisposed { get; private set; }
+
+        public void Dispose()
+        {
+            if (IsDisposed) return;
+            IsDisposed = true;
+            DeleteUnmanagedObject();
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void DeleteUnmanagedObject()
+        {
+        }
+    }
+}
