@@ -506,4 +506,27 @@ public partial class PlotBuilder : IPlotBuilder
 
         return canonicalName;
     }
+
+    /// <summary>
+    /// The settings of the paper with this name; an empty or unknown name is refused.
+    /// </summary>
+    private PlotSettings CheckPaperName(string paperName)
+    {
+        if (string.IsNullOrEmpty(paperName))
+            throw new ArgumentNullException(nameof(paperName));
+
+        var plotSettings = _plotSettingsList.FirstOrDefault(p => string.Equals(p.Item1.Name, paperName)).Item2;
+        if (plotSettings == null)
+            throw new ArgumentException("Paper name is invalid", nameof(paperName));
+
+        return plotSettings;
+    }
+
+    /// <summary>
+    /// The plot window corner of a paper point in drawing units.
+    /// </summary>
+    private static Point2d GetTargetPoint2d(double[] point)
+    {
+        return new Point2d(point[0], point[1]);
+    }
 }

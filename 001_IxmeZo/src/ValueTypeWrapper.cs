@@ -10,4 +10,17 @@ namespace IxmeZo
             return new ValueTypeWrapper<TV>(value);
         }
     }
+
+    /// <summary>
+    /// A boxed value that stays shared when the tuple holding it is copied.
+    /// </summary>
+    class ValueTypeWrapper<TV> : ValueTypeWrapper where TV : struct
+    {
+        public ValueTypeWrapper(TV value)
+        {
+            Value = value;
+        }
+
+        public TV Value { get; set; }
+    }
 }

@@ -27,4 +27,12 @@ public static partial class ObjectIdExtension
     {
         return OpenFor<T>(id, transaction, OpenMode.ForWrite);
     }
+
+    /// <summary>
+    /// Null for an invalid or erased id, or when the object is not a T.
+    /// </summary>
+    private static T? OpenFor<T>(ObjectId id, Transaction transaction, OpenMode mode) where T : DBObject
+    {
+        return id.IsValid ? transaction.GetObject(id, mode) as T : null;
+    }
 }

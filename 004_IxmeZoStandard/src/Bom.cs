@@ -10,7 +10,7 @@ using IxmeZo.Common;
 using Solvania.Gscad.DatabaseServices;
 using Solvania.Gscad.Geometry;
 using Solvania.Gscad.Runtime;
-using NaturalCompare = IxmeZo.Common.NaturalCompare;
+using NaturalCompare = IxmeZo.Standard.NaturalCompare;
 
 namespace IxmeZo.Standard
 {
@@ -362,7 +362,7 @@ namespace IxmeZo.Standard
 			{
 				throw new ApplicationException($"Can not find {_blockDefinition.BomStyleName}.dwg");
 			}
-			using (var tempDwg = new Database(false, true))
+			using (var tempDwg = new Solvania.Gscad.DatabaseServices.Database(false, true))
 			{
 				tempDwg.ReadDwgFile(files[0], FileOpenMode.OpenForReadAndReadShare, false, null);
 				using (var trans = tempDwg.TransactionManager.StartTransaction())

@@ -75,7 +75,7 @@ namespace IxmeZo.Standard
             }
         }
 
-        public object InternalDatabase => InternalDb;
+        public Solvania.Gscad.DatabaseServices.Database InternalDatabase => InternalDb;
 
         public int PaperCount => Papers.Count;
 
@@ -193,6 +193,7 @@ namespace IxmeZo.Standard
         public async void LoadAsync()
         {
             await Task.Run(((ILoadable)this).Load);
+            this.HasLoaded = true;
             this.RaiseLoaded();
         }
         #endregion

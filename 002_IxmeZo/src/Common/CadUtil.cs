@@ -112,7 +112,7 @@ public static class CadUtil
     /// Each header becomes an index/name pair and an index/value pair: header 1 gets indices 2 and
     /// 3. Missing values are written as empty strings.
     /// </summary>
-    public static ResultBuffer MakeXDataForBomRow(IList<string> headerNames, IDictionary<string, string> items)
+    public static ResultBuffer MakeXDataForBomRow(this IList<string> headerNames, IDictionary<string, string> items)
     {
         var rst = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, "HC_BOMRECORDER"));
         for (var i = 0; i < headerNames.Count; i++)

@@ -13,7 +13,7 @@ namespace Solvania.Gscad.DatabaseServices
         ExtendedDataInteger16 = 1070,
     }
 
-    public struct TypedValue
+    public class TypedValue
     {
         public TypedValue(int typeCode, object value)
         {

@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace IxmeZo;
+
+[ComVisible(true)]
+public interface IAutoFitResult
+{
+    IPaper Paper { get; }
+
+    PaperSizeMatchResult MatchResult { get; }
+
+    string PaperSizeName { get; }
+}

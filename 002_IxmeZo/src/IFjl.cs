@@ -1,0 +1,16 @@
+using System.Runtime.InteropServices;
+
+namespace IxmeZo;
+
+/// <summary>
+/// The additional block of a sheet: field name to value.
+/// </summary>
+[ComVisible(true)]
+public interface IFjl
+{
+    string this[string key] { get; set; }
+
+    int ItemCount { get; }
+
+    string[] Names { get; }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+
+namespace IxmeZo;
+
+[ComVisible(true)]
+public interface IPhysicalPlotter
+{
+    int NumberOfCopies { get; set; }
+}

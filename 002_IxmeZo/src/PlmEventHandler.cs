@@ -1,0 +1,3 @@
+namespace IxmeZo;
+
+public delegate void PlmEventHandler(object sender, EventArgs e);
