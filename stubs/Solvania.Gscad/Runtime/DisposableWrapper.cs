@@ -20,15 +20,7 @@ namespace Solvania.Gscad.Runtime
 
         public bool AutoDelete { get; set; }
 
-        public bool IsDisposed { get; private set; }
-
-        public void Dispose()
-        {
-            if (IsDisposed) return;
-            IsDisposed = true;
-            DeleteUnmanagedObject();
-            GC.SuppressFinalize(this);
-        }
+        public void Dispose() => DeleteUnmanagedObject();
 
         protected virtual void DeleteUnmanagedObject()
         {
