@@ -2,7 +2,8 @@
  * Stand-in for the Windows shell library (shell32.dll) on this machine: only SHFileOperation,
  * as CopyFileorFolder.DoCopy calls it. Built by gcc into a shared library named shell32.dll next
  * to SyncServer2.dll, where Mono's DllImport finds it. Mono marshals the CharSet.Auto strings of
- * SHFILEOPSTRUCT as UTF-8; pFrom and pTo are lists ending with an empty string.
+ * SHFILEOPSTRUCT as UTF-8, each ending at its first NUL, so pFrom and pTo are each taken as one
+ * path, the only form DoCopy passes.
  * Only FO_COPY is done: a file, or a folder tree, copied into pTo when it is an existing folder,
  * else to pTo itself. Returns 0 on success, non-zero when the source is missing or a copy fails.
  */
@@ -71,22 +72,19 @@ int SHFileOperation(SHFILEOPSTRUCT *op)
 {
     if (!op || op->wFunc != FO_COPY || !op->pFrom || !op->pTo) return 1;
     struct stat st;
-    int rc = 0;
-    for (const char *from = op->pFrom; *from && rc == 0; from += strlen(from) + 1) {
-        if (stat(from, &st) != 0) return DE_INVALIDFILES;
-        const char *to = op->pTo;
-        char *target = NULL;
-        if (stat(to, &st) == 0 && S_ISDIR(st.st_mode)) {
-            const char *slash = strrchr(from, '/');
-            const char *name = slash ? slash + 1 : from;
-            size_t n = strlen(to) + strlen(name) + 2;
-            target = malloc(n);
-            snprintf(target, n, "%s/%s", to, name);
-            to = target;
-        }
-        rc = copy_tree(from, to);
-        free(target);
+    const char *from = op->pFrom, *to = op->pTo;
+    if (stat(from, &st) != 0) return DE_INVALIDFILES;
+    char *target = NULL;
+    if (stat(to, &st) == 0 && S_ISDIR(st.st_mode)) {
+        const char *slash = strrchr(from, '/');
+        const char *name = slash ? slash + 1 : from;
+        size_t n = strlen(to) + strlen(name) + 2;
+        target = malloc(n);
+        snprintf(target, n, "%s/%s", to, name);
+        to = target;
     }
+    int rc = copy_tree(from, to);
+    free(target);
     op->fAnyOperationsAborted = rc != 0;
     return rc;
 }
