@@ -65,7 +65,7 @@ namespace IxmeZo
                     else
                     {
                         // found a open token.  find the matching close token.
-                        int closeTokenStart = text.IndexOf(_closeToken, end, StringComparison.Ordinal);
+                        int closeTokenStart = text.IndexOf(_closeToken, end + _openToken.Length, StringComparison.Ordinal);
                         // With no closing token, the rest of the text is copied as it is and the
                         // loop stops.
                         if (closeTokenStart == -1)
@@ -87,9 +87,8 @@ namespace IxmeZo
                             // For "${name:none}" the content is "name"; with no separator it is
                             // everything up to the close token.
                             string content = text.Substring(start, sepIndex == -1 ? closeTokenStart - start : sepIndex - start);
-                            // The default value starts one character after the separator, which
-                            // assumes a single-character separator such as ":".
-                            string defaultValue = sepIndex == -1 ? null : text.Substring(sepIndex + 1, closeTokenStart - sepIndex - 1);
+                            // The default value starts right after the separator.
+                            string defaultValue = sepIndex == -1 ? null : text.Substring(sepIndex + _separatorToken.Length, closeTokenStart - sepIndex - _separatorToken.Length);
 
                             // call the handler to handle the token.
                             builder.Append(_handler.HandleToken(content, defaultValue));

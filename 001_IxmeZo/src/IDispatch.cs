@@ -9,7 +9,7 @@ namespace IxmeZo
     /// cast to it for late-bound calls.
     /// </summary>
     [ComVisible(true), ComImport]
-    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("00020400-0000-0000-C000-000000000046")]
     public interface IDispatch
     {

@@ -49,6 +49,8 @@ namespace IxmeZo
             }
 
             _pdfMerger.MergeTo (OutputFilePath);
+            foreach (var file in OutputFiles.Skip (1))
+                File.Delete (file);
         }
 
         protected override IEnumerable<string> GenerateDestinationFileNames ()
@@ -56,7 +58,7 @@ namespace IxmeZo
             if (!IsMergePdf)
                 return base.GenerateDestinationFileNames ();
             // Only the first paper goes straight to the target. The others go to uniquely named
-            // temp files, which are not deleted here.
+            // temp files, which Plot deletes once they are merged.
             return PlotInfoList.Select ((_, i) => i == 0 ? OutputFilePath : Path.Combine(Path.GetTempPath (), $"{Guid.NewGuid():N}{OutputExtension}"));
         }
 

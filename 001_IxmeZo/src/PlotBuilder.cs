@@ -304,7 +304,7 @@ public partial class PlotBuilder : IPlotBuilder
         // frame; a hit here means the frame is plotted rotated by 90 degrees.
         var (verticalIndex, result2) = SearchPaper(width , length, portraitIndex);
         if (result2 == PaperSizeMatchResult.ExactMatch)
-            return (_mediaDataList[verticalIndex].CanonicalName, PaperSizeMatchResult.NoExactMatch, true);
+            return (_mediaDataList[verticalIndex].CanonicalName, PaperSizeMatchResult.ExactMatch, true);
 
         // 匹配最近的模糊纸张
         if (result1 == PaperSizeMatchResult.Unknown && result2 == PaperSizeMatchResult.Unknown)

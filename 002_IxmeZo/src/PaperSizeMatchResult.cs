@@ -11,7 +11,7 @@ public enum PaperSizeMatchResult
     Unknown = 0,
     ExactMatch = 1,
     /// <summary>
-    /// The frame matches the paper exactly when rotated.
+    /// No paper matches the frame exactly.
     /// </summary>
     NoExactMatch = 2,
     /// <summary>

@@ -41,7 +41,7 @@ public class PlotTests
         string Fits(string device) => string.Join(", ", builder.SetDeviceName(device).AutoFitResult.Select(r => $"{r.MatchResult} {r.PaperSizeName}"));
 
         Assert.Equal("ExactMatch ISO A3 (420 x 297 mm), Unknown ISO A4 (210 x 297 mm)", Fits(Pdf));
-        Assert.Equal("NoExactMatch ISO A3 (297 x 420 mm), Unknown ISO A4 (210 x 297 mm)", Fits(PlotFile));
+        Assert.Equal("ExactMatch ISO A3 (297 x 420 mm), Unknown ISO A4 (210 x 297 mm)", Fits(PlotFile));
         Assert.Equal("MayberMatch ISO A2 (594 x 420 mm), Unknown ISO A4 (210 x 297 mm)", Fits(Printer));
         Assert.Equal(Printer, builder.GetDeviceName());
         Assert.Contains("ISO A0 (841 x 1189 mm)", builder.PaperSizeNames);
