@@ -12,9 +12,13 @@ public static class ExternalBlockUtil
     public static ObjectId LoadDwgBlock(Database curDatabase, string blockName, string externalDwg,
         bool isOverride)
     {
-        var bt = curDatabase.BlockTableId.OpenForRead<BlockTable>();
-        if (bt == null) return ObjectId.Null;
-        if (bt.Has(blockName) && !isOverride) return bt[blockName];
+        using (var trans = curDatabase.TransactionManager.StartTransaction())
+        {
+            var bt = curDatabase.BlockTableId.OpenForRead<BlockTable>(trans);
+            if (bt == null) return ObjectId.Null;
+            if (bt.Has(blockName) && !isOverride) return bt[blockName];
+        }
+
         using Database db = new Database(false, true);
         db.ReadDwgFile(externalDwg, FileOpenMode.OpenForReadAndReadShare, false, null);
         return curDatabase.Insert(blockName, db, true);

@@ -69,6 +69,8 @@ namespace IxmeZo.Standard
         }
 
         private static ObjectId GetFrameDataId(BlockReference reference, Transaction trans) =>
-            reference.ExtensionDictionary.OpenForRead<DBDictionary>(trans)?.GetAt(FrameDataKey) ?? ObjectId.Null;
+            reference.ExtensionDictionary.OpenForRead<DBDictionary>(trans) is { } dictionary && dictionary.Contains(FrameDataKey)
+                ? dictionary.GetAt(FrameDataKey)
+                : ObjectId.Null;
     }
 }

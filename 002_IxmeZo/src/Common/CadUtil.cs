@@ -7,8 +7,7 @@ namespace IxmeZo.Common;
 public static class CadUtil
 {
     /// <summary>
-    /// Any missing dictionary or record along the path surfaces as a NullReferenceException and
-    /// becomes null.
+    /// A missing dictionary or record along the path gives null.
     /// </summary>
     public static TypedValue[]? GetRecordDataFromNamedDictionary(string dictionaryName, string recordName,
         Database db)
@@ -26,7 +25,7 @@ public static class CadUtil
     }
 
     /// <summary>
-    /// Returns ObjectId.Null when the named dictionary cannot be opened.
+    /// Returns ObjectId.Null when the named dictionary cannot be opened or holds no such record.
     /// </summary>
     public static ObjectId GetRecordIdFromNamedDictionary(string dictionaryName, string recordName, Database db)
     {
@@ -34,7 +33,7 @@ public static class CadUtil
         {
             var namedDictionaryId = GetNamedDictionaryId(dictionaryName, db);
             var namedDictionary = namedDictionaryId.OpenForRead<DBDictionary>();
-            return namedDictionary.GetAt(recordName);
+            return namedDictionary.Contains(recordName) ? namedDictionary.GetAt(recordName) : ObjectId.Null;
         }
         catch (NullReferenceException)
         {

@@ -34,12 +34,12 @@ namespace Solvania.Gscad.DatabaseServices
         public bool Contains(string key) => IndexOf(key) >= 0;
 
         /// <summary>
-        /// ObjectId.Null when there is no such key.
+        /// Throws when there is no such key, as the host does.
         /// </summary>
         public ObjectId GetAt(string key)
         {
             var index = IndexOf(key);
-            return index < 0 ? ObjectId.Null : _entries[index].Value;
+            return index < 0 ? throw new KeyNotFoundException($"No key '{key}' in the dictionary") : _entries[index].Value;
         }
 
         /// <summary>
