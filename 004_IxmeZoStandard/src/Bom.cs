@@ -295,9 +295,14 @@ namespace IxmeZo.Standard
 						}
 
 						// The serial number is the first ASCII string in the reference's XData; a
-						// duplicate serial number throws an ArgumentException, which is reported,
-						// and the cache stops growing at that point.
-						var serialNumber = br.GetXDataForApplication("HCCAD_INVENT").AsArray().First(v => v.TypeCode == (int)DxfCode.ExtendedDataAsciiString).Value.ToString();
+						// reference without one is skipped. A duplicate serial number throws an
+						// ArgumentException, which is reported, and the cache stops growing at that
+						// point.
+						var serialNumber = br.GetXDataForApplication("HCCAD_INVENT")?.AsArray().Where(v => v.TypeCode == (int)DxfCode.ExtendedDataAsciiString).Select(v => v.Value.ToString()).FirstOrDefault();
+						if (serialNumber is null)
+						{
+							continue;
+						}
 						entityIdCache.Add(serialNumber, id);
 					}
 				}

@@ -76,14 +76,14 @@ namespace IxmeZo.Standard
             var dirPath = Path.Combine(Directory.GetParent(Path.GetDirectoryName(Process.GetCurrentProcess().MainModule?.FileName)).FullName, "mxb");
             var directory = new DirectoryInfo(dirPath);
             var allFile = directory.GetFiles("*.dwg");
-            // The body template match ignores case, while the header template "<style>_T" must
-            // match case exactly.
+            // The body template "<style>" and the header template "<style>_T" match ignoring case.
             var bomStyleFile = allFile.FirstOrDefault(f => string.Equals(this.BomStyleName,
                 f.Name.Replace(f.Extension, string.Empty),
                 StringComparison.OrdinalIgnoreCase));
             var bomStyleHeaderFile = allFile.FirstOrDefault(f => string.Equals(
                 this.BomStyleName + "_T",
-                f.Name.Replace(f.Extension, string.Empty)));
+                f.Name.Replace(f.Extension, string.Empty),
+                StringComparison.OrdinalIgnoreCase));
             if (bomStyleFile == null || bomStyleHeaderFile == null)
             {
                 throw new Exception($"Bom template: {this.BomStyleName}, does not exists in '{directory.FullName}'");

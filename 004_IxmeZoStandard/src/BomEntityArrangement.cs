@@ -137,10 +137,12 @@ namespace IxmeZo.Standard
             {
                 case ArrangementType.EqualRows:
                 {
-                    // The entities are split into FixedCount columns, and every column but the
-                    // last holds the ceiling share. With 10 rows and 3 columns this gives 4, 4, 2.
+                    // The entities are split into at most FixedCount columns, and every column but
+                    // the last holds the ceiling share. With 10 rows and 3 columns this gives 4, 4, 2;
+                    // with 4 rows and 3 columns, 2, 2.
                     var colums = Math.Min(count, FixedCount);
                     var halfCount = (int)Math.Ceiling(count / (double)colums);
+                    colums = (int)Math.Ceiling(count / (double)halfCount);
                     for (var i = 0; i < colums; i++)
                     {
                         result.Add(i < colums - 1 ? halfCount : count - (halfCount * i));
@@ -263,6 +265,10 @@ namespace IxmeZo.Standard
                         ScaleFactors = new Scale3d(_scale)
                     };
                 _headerHeight = headerBlockRef.GeometricExtents.MaxPoint.Y - headerBlockRef.GeometricExtents.MinPoint.Y;
+                if (headerBlocks.Count <= 0)
+                {
+                    headerBlockRef.Dispose();
+                }
             }
         }
 

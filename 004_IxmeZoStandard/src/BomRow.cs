@@ -136,7 +136,7 @@ namespace IxmeZo.Standard
                     throw new Exception("Invalid bom data type in result buffer");
                 }
 
-                if (i == 0 && resBuf[i * 4].Value.ToString() != this.SerialNumber)
+                if (i == 1 && resBuf[i * 4].Value.ToString() != this.SerialNumber)
                 {
                     CadUtil.WriteMessage($"\nWarning, XRecord name: {this.SerialNumber}, " +
                                          $"but \"序号\" number in xData: {resBuf[i * 4].Value}");

@@ -114,6 +114,20 @@ public class BomTests
     }
 
     [Fact]
+    public void Equal_rows_leave_no_column_empty()
+    {
+        var (_, db) = Sample.Open();
+        var bom = db[0].Bom;
+        bom.Add("4");
+        bom.Arrangement.ArrangementType = ArrangementType.EqualRows;
+        bom.Arrangement.FixedCount = 3;
+
+        bom.Arrangement.Rearrange();
+
+        Assert.Equal(2, Sample.References(db.InternalDatabase, "GB-MXB$INVTITLE").Length);
+    }
+
+    [Fact]
     public void Default_arrangement_wraps_rows_that_do_not_fit_above_the_title()
     {
         var (_, db) = Sample.Open();
