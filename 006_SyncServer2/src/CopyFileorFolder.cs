@@ -32,7 +32,7 @@ namespace SyncServer2
         //传入源文件或文件夹，目标文件或文件夹，来执行粘贴复制操作
         const int FO_COPY = 0x0002;
         //无提示 
-        const int FOF_SILENT = 0x0002;
+        const int FOF_SILENT = 0x0004;
         //允许撤销 
         const int FOF_ALLOWUNDO = 0x0044;
         #endregion

@@ -16,7 +16,7 @@ namespace SyncServer2
         public void ShowLoading()
         {
             // Show the form in a new thread to keep the UI responsive
-            Task.Run(() =>
+            var thread = new Thread(() =>
             {
                 if (LoadingForm.InvokeRequired)
                 {
@@ -29,7 +29,9 @@ namespace SyncServer2
                 {
                     LoadingForm.ShowDialog();
                 }
-            });
+            }) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
 
             // Wait until the form handle is created before bringing it to the front
             while (!LoadingForm.IsHandleCreated) { }
