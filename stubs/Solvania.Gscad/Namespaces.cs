@@ -1,5 +1,5 @@
 // Stand-in for the CAD host's API: namespaces that the parts import but use nothing from (the last
-// three by 005_SolvaniaMechanical/src/ACGIDEVIEW.cs). A namespace only reaches another assembly
+// three by Solvania.Mechanical/ACGIDEVIEW.cs). A namespace only reaches another assembly
 // with a type in it, so each holds an internal marker.
 namespace Solvania.Gscad.Colors
 {

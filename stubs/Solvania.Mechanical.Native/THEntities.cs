@@ -1,5 +1,5 @@
 // Stand-in for the host's native mechanical entity module: the TH_* entities and EnumMechXHType,
-// with the Module1 and ExternMethods functions that their wrappers in 005_SolvaniaMechanical call.
+// with the Module1 and ExternMethods functions that their wrappers in Solvania.Mechanical call.
 // Each entity is a struct in native memory (see NativeEntities); a getter gives back what its
 // setter stored. The enums carry no names: the wrappers cast their values by number.
 // The conversions are the stand-in's own plain mappings, not the host's:
