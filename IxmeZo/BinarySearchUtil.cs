@@ -34,7 +34,7 @@ internal static class BinarySearchUtil
         if (left < 0 || right >= data.Count || left > right)
             throw new IndexOutOfRangeException("left or right is out of range");
 
-        var exitsTarget = false;
+        var existsTarget = false;
         while (left <= right)
         {
             // The midpoint is computed from the distance between bounds, so left plus right never
@@ -46,7 +46,7 @@ internal static class BinarySearchUtil
             if (result <= 0)
             {
                 // Only the last probe at or below the target decides whether the target was found.
-                exitsTarget = result == 0;
+                existsTarget = result == 0;
                 left = middle + 1;
             }
             else
@@ -57,7 +57,7 @@ internal static class BinarySearchUtil
 
         // 如果有target, 找到最右侧的target
         // 如果没有target, 为了方便创建元素, 返回~left是为了方便List.Insert
-        if (!exitsTarget)
+        if (!existsTarget)
             return ~left;
 
         return left;
@@ -95,7 +95,7 @@ internal static class BinarySearchUtil
         if (left < 0 || right >= data.Count || left > right)
             throw new IndexOutOfRangeException("left or right is out of range");
 
-        var exitsTarget = false;
+        var existsTarget = false;
         while (left <= right)
         {
             var middle = left + ((right - left) >> 1);
@@ -104,7 +104,7 @@ internal static class BinarySearchUtil
             // Moving right past equal keys ends the search at the first equal key.
             if (result >= 0)
             {
-                exitsTarget = result == 0;
+                existsTarget = result == 0;
                 right = middle - 1;
             }
             else
@@ -115,7 +115,7 @@ internal static class BinarySearchUtil
 
         // 如果有target, 找到最左侧的target
         // 如果没有target, 为了方便创建元素, 返回~left是为了方便List.Insert
-        if (!exitsTarget)
+        if (!existsTarget)
             // 找到了第一个大于这个数的下标, 按位取反得到插入点
             return ~left;
         

@@ -178,10 +178,9 @@ namespace IxmeZo
         protected virtual IEnumerable<string> GenerateDestinationFileNames ()
         {
             var parser = new PlaceholderParser (OutputFileName, 1);
-            foreach (var (paper, plotInfo) in PlotInfoList)
+            foreach (var (paper, _) in PlotInfoList)
             {
-                var path = Path.Combine (OutputDirectory, parser.Parse (FileNameFormat, paper.Title) + OutputExtension);
-                yield return path;
+                yield return Path.Combine (OutputDirectory, parser.Parse (FileNameFormat, paper.Title) + OutputExtension);
             }
         }
 

@@ -113,13 +113,13 @@ public partial class PlotBuilder : IPlotBuilder
                 .OrderBy(d => d.MediaBounds, MediaBoundsComparer.Default)
         );
         
-        foreach (var (paper, plotSettings, paperEquality) in _plotSettingsList)
+        foreach (var (paper, plotSettings, matchResult) in _plotSettingsList)
         {
             // Frame length and width are compared with printable areas, so they are assumed to be
             // in the same millimetre units as the revised media bounds.
             var (canonicalName, result, rotation) = AutoFitPaperSize(paper.Frame.Length, paper.Frame.Width);
             
-            paperEquality.Value = result;
+            matchResult.Value = result;
 
             // Device and media are set together in a single validator call, so the media name is
             // checked against this device.
@@ -153,10 +153,8 @@ public partial class PlotBuilder : IPlotBuilder
         if (!string.IsNullOrEmpty(plotStyle) && !PlotUtil.PlotStyleNames.Contains(plotStyle, StringComparer.InvariantCultureIgnoreCase))
             throw new ArgumentException("Invalid plot style name", nameof(plotStyle));
 
-        foreach (var t in _plotSettingsList)
+        foreach (var (_, plotSettings, _) in _plotSettingsList)
         {
-            var plotSettings = t.Item2;
-
             _plotSettingsValidator.SetCurrentStyleSheet(plotSettings, plotStyle);
             // Passing null or an empty name clears the style sheet and turns off plotting by
             // style.
@@ -296,28 +294,28 @@ public partial class PlotBuilder : IPlotBuilder
         if (portraitIndex == -1)    // 没有找到竖版的纸张
             portraitIndex = _mediaDataList.Count;
 
-        var (horizontalIndex, result1) = SearchPaper(length, width, portraitIndex);
-        if (result1 == PaperSizeMatchResult.ExactMatch)
+        var (horizontalIndex, horizontalResult) = SearchPaper(length, width, portraitIndex);
+        if (horizontalResult == PaperSizeMatchResult.ExactMatch)
             return (_mediaDataList[horizontalIndex].CanonicalName, PaperSizeMatchResult.ExactMatch, false);
         
         // Second pass swaps length and width, which searches the portrait range for a landscape
         // frame; a hit here means the frame is plotted rotated by 90 degrees.
-        var (verticalIndex, result2) = SearchPaper(width , length, portraitIndex);
-        if (result2 == PaperSizeMatchResult.ExactMatch)
+        var (verticalIndex, verticalResult) = SearchPaper(width , length, portraitIndex);
+        if (verticalResult == PaperSizeMatchResult.ExactMatch)
             return (_mediaDataList[verticalIndex].CanonicalName, PaperSizeMatchResult.ExactMatch, true);
 
         // 匹配最近的模糊纸张
-        if (result1 == PaperSizeMatchResult.Unknown && result2 == PaperSizeMatchResult.Unknown)
+        if (horizontalResult == PaperSizeMatchResult.Unknown && verticalResult == PaperSizeMatchResult.Unknown)
             return (null, PaperSizeMatchResult.Unknown, false);
 
-        if (result1 != PaperSizeMatchResult.Unknown && result2 == PaperSizeMatchResult.Unknown)
+        if (horizontalResult != PaperSizeMatchResult.Unknown && verticalResult == PaperSizeMatchResult.Unknown)
             return (_mediaDataList[horizontalIndex].CanonicalName, PaperSizeMatchResult.MayberMatch, false);
 
-        // result1是没有匹配项
-        if (result1 == PaperSizeMatchResult.Unknown)
+        // horizontalResult是没有匹配项
+        if (horizontalResult == PaperSizeMatchResult.Unknown)
             return (_mediaDataList[verticalIndex].CanonicalName, PaperSizeMatchResult.MayberMatch, true);
 
-        // result1 和 result2 都是 maybe的情况下, 我们取浪费空间最少的一种
+        // horizontalResult 和 verticalResult 都是 maybe的情况下, 我们取浪费空间最少的一种
         var blankAreaHorizontal = GetBlankArea(_mediaDataList[horizontalIndex].MediaBounds.PageSize, length, width);
         var blankAreaVertical = GetBlankArea(_mediaDataList[verticalIndex].MediaBounds.PageSize, width, length);
 
@@ -498,7 +496,7 @@ public partial class PlotBuilder : IPlotBuilder
             throw new ArgumentNullException(nameof(paperSize));
 
         // 匹配Media的名字
-        var canonicalName = this._mediaDataList.FirstOrDefault(d => string.Equals(paperSize, d.Localized)).CanonicalName;
+        var canonicalName = _mediaDataList.FirstOrDefault(d => string.Equals(paperSize, d.Localized)).CanonicalName;
         // Input that matches no localized media name gives a null canonical name, and the call is
         // rejected.
         if (string.IsNullOrEmpty(paperSize) || string.IsNullOrEmpty(canonicalName))
