@@ -113,17 +113,17 @@ public static class CadUtil
     /// </summary>
     public static ResultBuffer MakeXDataForBomRow(this IList<string> headerNames, IDictionary<string, string> items)
     {
-        var rst = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, "HC_BOMRECORDER"));
+        var xdata = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, "HC_BOMRECORDER"));
         for (var i = 0; i < headerNames.Count; i++)
         {
-            rst.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, i * 2));
-            rst.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, headerNames[i]));
-            rst.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, i * 2 + 1));
-            rst.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString,
+            xdata.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, i * 2));
+            xdata.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString, headerNames[i]));
+            xdata.Add(new TypedValue((int)DxfCode.ExtendedDataInteger16, i * 2 + 1));
+            xdata.Add(new TypedValue((int)DxfCode.ExtendedDataAsciiString,
                 items.TryGetValue(headerNames[i], out var item) ? item : ""));
         }
 
-        return rst;
+        return xdata;
     }
 
     public static void WriteMessage(string msg)
@@ -139,13 +139,13 @@ public static class CadUtil
         Transaction trans)
     {
         var ret = new Dictionary<string, AttributeDefinition>();
-        var ptr = blockDefineId.OpenForRead<BlockTableRecord>(trans);
-        if (ptr == null || !ptr.HasAttributeDefinitions) return ret;
-        foreach (ObjectId id in ptr)
+        var blockDefinition = blockDefineId.OpenForRead<BlockTableRecord>(trans);
+        if (blockDefinition == null || !blockDefinition.HasAttributeDefinitions) return ret;
+        foreach (ObjectId id in blockDefinition)
         {
-            var defintion = id.OpenForRead<AttributeDefinition>(trans);
-            if (defintion == null) continue;
-            ret[defintion.Tag] = defintion;
+            var definition = id.OpenForRead<AttributeDefinition>(trans);
+            if (definition == null) continue;
+            ret[definition.Tag] = definition;
         }
 
         return ret;
