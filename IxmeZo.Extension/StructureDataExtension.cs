@@ -26,18 +26,18 @@ public static class StructureDataExtension
         settings = settings ?? new JsonSerializerSettings();
         // Checked because a converter registered globally would otherwise be added twice, giving
         // the caller's settings a second converter for the same type.
-        JsonSerializerSettings? settings2 = JsonConvert.DefaultSettings?.Invoke();
+        JsonSerializerSettings? defaultSettings = JsonConvert.DefaultSettings?.Invoke();
 
-        foreach ((Type usetype, Type convertertype) in types)
+        foreach ((Type useType, Type converterType) in types)
         {
             // A type already handled keeps the existing converter; the one listed here is skipped.
-            if (CanConvert(usetype, settings) || CanConvert(usetype, settings2))
+            if (CanConvert(useType, settings) || CanConvert(useType, defaultSettings))
             {
                 continue;
             }
 
             // Each converter type needs a public parameterless constructor, or Activator throws.
-            settings.Converters.Add((JsonConverter)Activator.CreateInstance(convertertype)!);
+            settings.Converters.Add((JsonConverter)Activator.CreateInstance(converterType)!);
         }
 
         return JsonConvert.SerializeObject(obj, settings);
