@@ -45,7 +45,6 @@ namespace SyncServer2
         /// <param name="strTarget">目标文件/文件夹</param>
         public static bool DoCopy(string strSource, string strTarget)
         {
-            bool issccess = false;
             //SHFileOperation实例化结构
             SHFILEOPSTRUCT shcopy = new SHFILEOPSTRUCT();
             //wFunc赋值复制操作
@@ -57,11 +56,7 @@ namespace SyncServer2
             //fFlag赋值标志:无提示
             shcopy.fFlags = FOF_SILENT;
             //执行复制
-            if (SHFileOperation(ref shcopy) == 0)
-            {
-                issccess = true;
-            }
-            return issccess;
+            return SHFileOperation(ref shcopy) == 0;
         }
 
         /// <summary>

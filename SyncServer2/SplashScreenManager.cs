@@ -1,16 +1,15 @@
 using System;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 
 namespace SyncServer2
 {
     public class SplashScreenManager
     {
-        private Form LoadingForm;
+        private Form _loadingForm;
 
-        public SplashScreenManager(Form LoadingForm)
+        public SplashScreenManager(Form loadingForm)
         {
-            this.LoadingForm = LoadingForm;
+            _loadingForm = loadingForm;
         }
 
         public void ShowLoading()
@@ -18,28 +17,28 @@ namespace SyncServer2
             // Show the form in a new thread to keep the UI responsive
             var thread = new Thread(() =>
             {
-                if (LoadingForm.InvokeRequired)
+                if (_loadingForm.InvokeRequired)
                 {
-                    LoadingForm.Invoke(new Action(() =>
+                    _loadingForm.Invoke(new Action(() =>
                     {
-                        LoadingForm.ShowDialog();
+                        _loadingForm.ShowDialog();
                     }));
                 }
                 else
                 {
-                    LoadingForm.ShowDialog();
+                    _loadingForm.ShowDialog();
                 }
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
 
             // Wait until the form handle is created before bringing it to the front
-            while (!LoadingForm.IsHandleCreated) { }
+            while (!_loadingForm.IsHandleCreated) { }
             // Invoke throws until the form has a handle, which is why the loop above waits for it.
-            LoadingForm.Invoke(new Action(() =>
+            _loadingForm.Invoke(new Action(() =>
             {
-                LoadingForm.BringToFront();
-                LoadingForm.Activate();
+                _loadingForm.BringToFront();
+                _loadingForm.Activate();
             }));
         }
 
@@ -48,9 +47,9 @@ namespace SyncServer2
             var count = 0;
             try
             {
-                LoadingForm.Invoke(new MethodInvoker(() =>
+                _loadingForm.Invoke(new MethodInvoker(() =>
                 {
-                    LoadingForm.Close();
+                    _loadingForm.Close();
                 }));
             }
             catch (Exception)
@@ -66,9 +65,9 @@ namespace SyncServer2
                     {
                         // Only an exception from Invoke clears this flag again.
                         success = true;
-                        LoadingForm.Invoke(new MethodInvoker(() =>
+                        _loadingForm.Invoke(new MethodInvoker(() =>
                         {
-                            LoadingForm.Close();
+                            _loadingForm.Close();
                         }));
                     }
                     catch (Exception)
