@@ -29,7 +29,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gom(GetNative()));
+                return ExternMethods.gom(GetNative());
             }
             set
             {
@@ -41,7 +41,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gok(GetNative()));
+                return ExternMethods.gok(GetNative());
             }
             set
             {
@@ -56,7 +56,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gof(GetNative()));
+                return ExternMethods.gof(GetNative());
             }
             set
             {
@@ -68,7 +68,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.god(GetNative()));
+                return ExternMethods.god(GetNative());
             }
             set
             {

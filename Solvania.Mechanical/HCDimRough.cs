@@ -31,7 +31,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gpu(GetNative()));
+                return ExternMethods.gpu(GetNative());
             }
             set
             {
@@ -43,7 +43,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gpq(GetNative()));
+                return ExternMethods.gpq(GetNative());
             }
             set
             {
@@ -55,7 +55,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gpo(GetNative()));
+                return ExternMethods.gpo(GetNative());
             }
             set
             {
@@ -67,7 +67,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gpm(GetNative()));
+                return ExternMethods.gpm(GetNative());
             }
             set
             {
@@ -79,7 +79,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gpk(GetNative()));
+                return ExternMethods.gpk(GetNative());
             }
             set
             {
@@ -106,7 +106,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (RoughSymbolType)(ExternMethods.gpi(GetNative()));
+                return (RoughSymbolType)ExternMethods.gpi(GetNative());
             }
             set
             {
@@ -141,7 +141,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ProcessingTextureType)(ExternMethods.gpg(GetNative()));
+                return (ProcessingTextureType)ExternMethods.gpg(GetNative());
             }
             set
             {
@@ -165,7 +165,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (PositionType)(ExternMethods.gpe(GetNative()));
+                return (PositionType)ExternMethods.gpe(GetNative());
             }
             set
             {
@@ -177,7 +177,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gpa(GetNative()));
+                return ExternMethods.gpa(GetNative());
             }
             set
             {
@@ -192,7 +192,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.goy(GetNative()));
+                return ExternMethods.goy(GetNative());
             }
             set
             {
@@ -204,7 +204,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gow(GetNative()));
+                return ExternMethods.gow(GetNative());
             }
             set
             {
@@ -216,7 +216,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gou(GetNative()));
+                return ExternMethods.gou(GetNative());
             }
             set
             {
@@ -231,7 +231,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.gor(GetNative()));
+                return ExternMethods.gor(GetNative());
             }
             set
             {

@@ -36,7 +36,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.efw(GetNative()));
+                return ExternMethods.efw(GetNative());
             }
             set
             {
@@ -48,7 +48,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.egc(GetNative()));
+                return ExternMethods.egc(GetNative());
             }
             set
             {
@@ -76,7 +76,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.ege(GetNative()));
+                return ExternMethods.ege(GetNative());
             }
             set
             {
@@ -88,7 +88,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.egg(GetNative()));
+                return ExternMethods.egg(GetNative());
             }
             set
             {
@@ -100,7 +100,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.egi(GetNative()));
+                return ExternMethods.egi(GetNative());
             }
             set
             {
@@ -112,7 +112,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.egk(GetNative()));
+                return ExternMethods.egk(GetNative());
             }
             set
             {
@@ -124,7 +124,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.egm(GetNative()));
+                return ExternMethods.egm(GetNative());
             }
             set
             {
@@ -136,7 +136,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.ego(GetNative()));
+                return ExternMethods.ego(GetNative());
             }
             set
             {
@@ -148,7 +148,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (ExternMethods.egy(GetNative()));
+                return ExternMethods.egy(GetNative());
             }
             set
             {
@@ -176,7 +176,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (DimensionBaseType)(ExternMethods.egq(GetNative()));
+                return (DimensionBaseType)ExternMethods.egq(GetNative());
             }
             set
             {
@@ -201,7 +201,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (DimensionEntityType)(ExternMethods.egs(GetNative()));
+                return (DimensionEntityType)ExternMethods.egs(GetNative());
             }
             set
             {
@@ -225,7 +225,7 @@ namespace Solvania.Mechanical
         {
             get
             {
-                return (DirectionType)(ExternMethods.egu(GetNative()));
+                return (DirectionType)ExternMethods.egu(GetNative());
             }
             set
             {
