@@ -23,9 +23,6 @@ namespace Solvania.Mechanical
             return (Solvania.Mechanical.HC_DimBase2018*)this.UnmanagedObject.ToPointer();
         }
 
-        #region ClrEvents
-        #endregion //~ClrEvents
-
         /// <summary>
         /// Forwards to the base global scale; this class has no separate one.
         /// </summary>

@@ -21,10 +21,6 @@ namespace Solvania.Mechanical
             return (Solvania.Mechanical.HC_DimRotate*)this.UnmanagedObject.ToPointer();
         }
 
-        #region ClrEvents
-
-        #endregion //~ClrEvents
-
         public double ArrowRadius
         {
             get

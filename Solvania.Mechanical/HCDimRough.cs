@@ -24,9 +24,6 @@ namespace Solvania.Mechanical
             return (Solvania.Mechanical.HC_DimRough*)this.UnmanagedObject.ToPointer();
         }
 
-        #region ClrEvents
-        #endregion //~ClrEvents
-
         public double Radius
         {
             get

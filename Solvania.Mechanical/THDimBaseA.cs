@@ -28,10 +28,6 @@ namespace Solvania.Mechanical
             return (Solvania.Mechanical.TH_DimBaseA*)this.UnmanagedObject.ToPointer();
         }
 
-        #region ClrEvents
-
-        #endregion //~ClrEvents
-
         public double Radius
         {
             get
