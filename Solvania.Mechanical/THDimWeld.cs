@@ -440,20 +440,17 @@ public class THDimWeld2011 : THDimWeld {
     /// use the same enum type, so the cast does not check which numbering a value follows.
     /// </summary>
     public static THDimWeld.BasicSymbolType ToOldSymbol(THDimWeld.BasicSymbolType newSymbol) {
-        THDimWeld.BasicSymbolType result = (THDimWeld.BasicSymbolType) Module1.gxa((TH_DimWeld.BASICSYMBOL) newSymbol);
-        return result;
+        return (THDimWeld.BasicSymbolType) Module1.gxa((TH_DimWeld.BASICSYMBOL) newSymbol);
     }
 
     public static THDimWeld.BasicSymbolType FromOldSymbol(THDimWeld.BasicSymbolType oldSymbol) {
-        THDimWeld.BasicSymbolType result = (THDimWeld.BasicSymbolType) Module1.gwz((TH_DimWeld.BASICSYMBOL) oldSymbol);
-        return result;
+        return (THDimWeld.BasicSymbolType) Module1.gwz((TH_DimWeld.BASICSYMBOL) oldSymbol);
     }
 
     /// <summary>
     /// Returns a raw int, since the newer auxiliary code has no enum in this wrapper.
     /// </summary>
     public static int FromOldAuxiliarySymbol(THDimWeld.AuxiliarySymbolType oldSymbol) {
-        int result = Module1.gwy((TH_DimWeld.FZFH) oldSymbol);
-        return result;
+        return Module1.gwy((TH_DimWeld.FZFH) oldSymbol);
     }
 }

@@ -166,15 +166,13 @@ public class THElevEnt : Entity {
     public static int FromDataColor(int dataColor) {
         // Converts a colour stored in the database to an actual colour value; ToDataColor does the
         // opposite.
-        int result = Module1.gue(dataColor);
-        return result;
+        return Module1.gue(dataColor);
     }
 
     /// <summary>
     /// 实际颜色值转为数据库颜色值
     /// </summary>
     public static int ToDataColor(int realColor) {
-        int result = Module1.guf(realColor);
-        return result;
+        return Module1.guf(realColor);
     }
 }
