@@ -192,10 +192,9 @@ public class THDimRoughA : Entity {
     /// </summary>
     public unsafe PositionType AttachType {
         get {
-            TH_DimRoughA.PosType tmpResult = Module1.ewh(this.GetNative());
             // A direct cast keeps the integer value, so this enum's member order must stay in step
             // with the native PosType; reordering it would silently remap values.
-            PositionType value = (PositionType) tmpResult;
+            PositionType value = (PositionType) Module1.ewh(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -217,8 +216,7 @@ public class THDimRoughA : Entity {
         get {
             // Read-only here, and the cast depends on RoughSymbolType matching the native
             // RoughType order one for one.
-            TH_DimRoughA.RoughType tmpResult = Module1.ewj(this.GetNative());
-            RoughSymbolType value = (RoughSymbolType) tmpResult;
+            RoughSymbolType value = (RoughSymbolType) Module1.ewj(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -238,8 +236,7 @@ public class THDimRoughA : Entity {
         get {
             // ProcessingTextureType runs 0 to 7 in declaration order; adding or reordering members
             // breaks the mapping to the native values.
-            TH_DimRoughA.JiaGongWenLi tmpResult = Module1.ewp(this.GetNative());
-            ProcessingTextureType value = (ProcessingTextureType) tmpResult;
+            ProcessingTextureType value = (ProcessingTextureType) Module1.ewp(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -263,8 +260,7 @@ public class THDimRoughA : Entity {
         get {
             // LeftUpperSymbol and LeftDownSymbol share the RoughMode enum, so changing it affects
             // both properties.
-            TH_DimRoughA.RoughMode tmpResult = Module1.ewl(this.GetNative());
-            RoughMode value = (RoughMode) tmpResult;
+            RoughMode value = (RoughMode) Module1.ewl(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -282,8 +278,7 @@ public class THDimRoughA : Entity {
     /// </summary>
     public unsafe RoughMode LeftDownSymbol {
         get {
-            TH_DimRoughA.RoughMode tmpResult = Module1.ewn(this.GetNative());
-            RoughMode value = (RoughMode) tmpResult;
+            RoughMode value = (RoughMode) Module1.ewn(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }

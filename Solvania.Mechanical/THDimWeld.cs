@@ -215,8 +215,7 @@ public class THDimWeld : Leader {
         get {
             // The cast keeps the number, so BasicSymbolType must list members in the native
             // BASICSYMBOL order.
-            TH_DimWeld.BASICSYMBOL tmpResult = Module1.fan(this.GetNative());
-            BasicSymbolType value = (BasicSymbolType) tmpResult;
+            BasicSymbolType value = (BasicSymbolType) Module1.fan(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -266,8 +265,7 @@ public class THDimWeld : Leader {
     /// </summary>
     public unsafe BasicSymbolType BasicSymbolNotInArrow {
         get {
-            TH_DimWeld.BASICSYMBOL tmpResult = Module1.fao(this.GetNative());
-            BasicSymbolType value = (BasicSymbolType) tmpResult;
+            BasicSymbolType value = (BasicSymbolType) Module1.fao(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -284,8 +282,7 @@ public class THDimWeld : Leader {
         get {
             // DashedPositionType uses explicit values including -1, so the cast depends on the
             // native DASHEDPOSITION using the same numbers.
-            TH_DimWeld.DASHEDPOSITION tmpResult = Module1.fai(this.GetNative());
-            DashedPositionType value = (DashedPositionType) tmpResult;
+            DashedPositionType value = (DashedPositionType) Module1.fai(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -311,8 +308,7 @@ public class THDimWeld : Leader {
     public unsafe AuxiliarySymbolType AuxiliarySymbolInArrow {
         get {
             // AuxiliarySymbolType runs 0 to 4 and must follow the native FZFH order.
-            TH_DimWeld.FZFH tmpResult = Module1.fat(this.GetNative());
-            AuxiliarySymbolType value = (AuxiliarySymbolType) tmpResult;
+            AuxiliarySymbolType value = (AuxiliarySymbolType) Module1.fat(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
@@ -335,8 +331,7 @@ public class THDimWeld : Leader {
     /// </summary>
     public unsafe AuxiliarySymbolType AuxiliarySymbolNotInArrow {
         get {
-            TH_DimWeld.FZFH tmpResult = Module1.fau(this.GetNative());
-            AuxiliarySymbolType value = (AuxiliarySymbolType) tmpResult;
+            AuxiliarySymbolType value = (AuxiliarySymbolType) Module1.fau(this.GetNative());
             GC.KeepAlive(this);
             return value;
         }
