@@ -62,8 +62,7 @@ public class THDimCentralHole : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.ezq(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }

@@ -180,8 +180,7 @@ public class THDimRoughA : Entity {
             // The native getter returns a byte; any non-zero value is read as true, so values
             // other than 0 and 1 still become true.
             byte rawValue = Module1.ewt(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }

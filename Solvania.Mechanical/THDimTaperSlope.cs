@@ -65,8 +65,7 @@ public class THDimTaperSlope : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.eyo(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -84,8 +83,7 @@ public class THDimTaperSlope : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.eyp(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -103,8 +101,7 @@ public class THDimTaperSlope : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.eyq(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -124,8 +121,7 @@ public class THDimTaperSlope : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.eym(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }

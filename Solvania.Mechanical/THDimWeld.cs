@@ -106,8 +106,7 @@ public class THDimWeld : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.faj(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -125,8 +124,7 @@ public class THDimWeld : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.fak(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -144,8 +142,7 @@ public class THDimWeld : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.fal(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -163,8 +160,7 @@ public class THDimWeld : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.fam(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -182,8 +178,7 @@ public class THDimWeld : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.fap(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -201,8 +196,7 @@ public class THDimWeld : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.faq(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -423,8 +417,7 @@ public class THDimWeld2011 : THDimWeld {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.fcv(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }

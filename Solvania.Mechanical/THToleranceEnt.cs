@@ -36,8 +36,7 @@ public class THToleranceEnt : Leader {
         get {
             // Any non-zero byte from native code counts as true.
             byte rawValue = Module1.elx(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
@@ -55,8 +54,7 @@ public class THToleranceEnt : Leader {
         [return: MarshalAs(UnmanagedType.U1)]
         get {
             byte rawValue = Module1.elw(this.GetNative());
-            byte flag = (byte)(rawValue != 0 ? 1 : 0);
-            bool value = flag != 0;
+            bool value = rawValue != 0;
             GC.KeepAlive(this);
             return value;
         }
