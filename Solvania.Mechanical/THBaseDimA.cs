@@ -16,7 +16,7 @@ namespace Solvania.Mechanical
         /// 获取原生对象指针
         /// </summary>
         /// <returns>返回对象指针</returns>
-        internal IntPtr GetNative()
+        internal new IntPtr GetNative()
         {
             IntPtr pointer = UnmanagedObject;
             // Keeps this wrapper reachable until the pointer has been read, so a finalizer cannot

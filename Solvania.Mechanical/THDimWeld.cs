@@ -354,7 +354,7 @@ public class THDimWeld2011 : THDimWeld {
     /// The new modifier hides THDimWeld.GetNative; the 2011 properties cast to TH_DimWeld2011 while
     /// inherited ones still use TH_DimWeld.
     /// </summary>
-    internal unsafe TH_DimWeld2011* GetNative() {
+    internal new unsafe TH_DimWeld2011* GetNative() {
         TH_DimWeld2011* result = (TH_DimWeld2011*) this.UnmanagedObject.ToPointer();
         GC.KeepAlive(this);
         return result;
@@ -378,7 +378,7 @@ public class THDimWeld2011 : THDimWeld {
     /// <summary>
     /// 问答中(箭头线一侧)的基本符号
     /// </summary>
-    public unsafe int BasicSymbolInArrow {
+    public new unsafe int BasicSymbolInArrow {
         get {
             int value = Module1.fct(this.GetNative());
             GC.KeepAlive(this);
@@ -393,7 +393,7 @@ public class THDimWeld2011 : THDimWeld {
     /// <summary>
     /// 问答中(箭头线下方或另一侧)的基本符号
     /// </summary>
-    public unsafe int BasicSymbolNotInArrow {
+    public new unsafe int BasicSymbolNotInArrow {
         get {
             int value = Module1.fcu(this.GetNative());
             GC.KeepAlive(this);
