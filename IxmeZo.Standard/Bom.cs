@@ -84,15 +84,15 @@ namespace IxmeZo.Standard
 
 				// The same XData is written to the row Xrecord and, for the main paper, to the
 				// named dictionary copy, so both hold identical header values.
-				var rd = CadUtil.MakeXDataForBomRow(HeaderNames, new Dictionary<string, string>
+				var rowXData = CadUtil.MakeXDataForBomRow(HeaderNames, new Dictionary<string, string>
 				{
 					{ SerialNumberKey, newNumber }
 				});
-				var index = BomId.OpenForWrite<DBDictionary>(trans);
-				var row = new Xrecord {XData = rd};
+				var bomDictionary = BomId.OpenForWrite<DBDictionary>(trans);
+				var row = new Xrecord {XData = rowXData};
 				// The Xrecord is keyed by serial number, which is how Load and Remove find it
 				// again.
-				index.SetAt(newNumber, row);
+				bomDictionary.SetAt(newNumber, row);
 				trans.AddNewlyCreatedDBObject(row, true);
 
 				// 绘制BOM行
@@ -113,18 +113,18 @@ namespace IxmeZo.Standard
 				{
 					// The main paper keeps a second copy of each row in the named objects
 					// dictionary so the main drawing stays linked to the BOM group.
-					var extDict = paper.PaperGroupId.Database.NamedObjectsDictionaryId.OpenForWrite<DBDictionary>(trans);
-					if (!extDict.Contains("HC_BOM_DIC"))
+					var namedObjectsDictionary = paper.PaperGroupId.Database.NamedObjectsDictionaryId.OpenForWrite<DBDictionary>(trans);
+					if (!namedObjectsDictionary.Contains("HC_BOM_DIC"))
 					{
-						var xrec = new DBDictionary();
-						extDict.SetAt("HC_BOM_DIC", xrec);
-						trans.AddNewlyCreatedDBObject(xrec, true);
+						var newHcBomDictionary = new DBDictionary();
+						namedObjectsDictionary.SetAt("HC_BOM_DIC", newHcBomDictionary);
+						trans.AddNewlyCreatedDBObject(newHcBomDictionary, true);
 					}
 
-					var bomXrec = CadUtil.GetNamedDictionaryId("HC_BOM_DIC", BomId.Database).OpenForWrite<DBDictionary>(trans);
-					var bomxrec = new Xrecord {XData = rd};
-					bomXrec.SetAt(newNumber, bomxrec);
-					trans.AddNewlyCreatedDBObject(bomxrec, true);
+					var hcBomDictionary = CadUtil.GetNamedDictionaryId("HC_BOM_DIC", BomId.Database).OpenForWrite<DBDictionary>(trans);
+					var bomRecord = new Xrecord {XData = rowXData};
+					hcBomDictionary.SetAt(newNumber, bomRecord);
+					trans.AddNewlyCreatedDBObject(bomRecord, true);
 				}
 
 				trans.Commit();
@@ -140,7 +140,7 @@ namespace IxmeZo.Standard
 				{
 					Application = Application,
 					Parent = this,
-					RowId = index.GetAt(newNumber),
+					RowId = bomDictionary.GetAt(newNumber),
 					EntityId = entityId,
 				});
 			}
@@ -160,8 +160,7 @@ namespace IxmeZo.Standard
 				return;
 			}
 
-			var bdDictId = BomId;
-			using (var trans = bdDictId.Database.TransactionManager.StartTransaction())
+			using (var trans = BomId.Database.TransactionManager.StartTransaction())
 			{
 				// The null-conditional lets removal continue when the block reference or Xrecord
 				// was already deleted by hand.
