@@ -40,7 +40,7 @@ namespace IxmeZo.Standard
             {
                 var attributeReference = bomAttributeDefinition.ToAttributeReference(bodyRef.BlockTransform);
                 // Only the serial number attribute is filled and shrunk here.
-                if (attributeReference.Tag == "序号")
+                if (attributeReference.Tag == Bom.SerialNumberKey)
                 {
                     // Update serial numbers and resize attribute with fixed width.
                     attributeReference.TextString = serialNumber;

@@ -52,12 +52,12 @@ namespace IxmeZo.Standard
                 _items.Add(header, string.Empty);
             }
             // Checked after the loop so that "序号" can sit anywhere in the header list.
-            if (!_items.ContainsKey("序号"))
+            if (!_items.ContainsKey(Bom.SerialNumberKey))
             {
                 throw new InvalidOperationException(
                     "Header names must contains \"序号\"");
             }
-            _items["序号"] = this.SerialNumber;
+            _items[Bom.SerialNumberKey] = this.SerialNumber;
         }
 
         #endregion
@@ -72,7 +72,7 @@ namespace IxmeZo.Standard
             {
                 // Parent must be a Bom here; any other parent makes this cast throw.
                 var names = ((Bom)this.Parent).HeaderNames;
-                if ((names.Count > 0 && key == names[0]) || key == "序号")
+                if ((names.Count > 0 && key == names[0]) || key == Bom.SerialNumberKey)
                 {
                     throw new ArgumentException(
                         "Could not modify readonly field, key such as \"序号\"");
@@ -128,10 +128,10 @@ namespace IxmeZo.Standard
             {
                 // Any group with an unexpected type code aborts the whole load instead of skipping
                 // that group.
-                if (resBuf[i * 4 - 3].TypeCode != 1070
-                    || resBuf[i * 4 - 2].TypeCode != 1000
-                    || resBuf[i * 4 - 1].TypeCode != 1070
-                    || resBuf[i * 4].TypeCode != 1000)
+                if (resBuf[i * 4 - 3].TypeCode != (int)DxfCode.ExtendedDataInteger16
+                    || resBuf[i * 4 - 2].TypeCode != (int)DxfCode.ExtendedDataAsciiString
+                    || resBuf[i * 4 - 1].TypeCode != (int)DxfCode.ExtendedDataInteger16
+                    || resBuf[i * 4].TypeCode != (int)DxfCode.ExtendedDataAsciiString)
                 {
                     throw new Exception("Invalid bom data type in result buffer");
                 }
