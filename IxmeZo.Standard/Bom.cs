@@ -44,12 +44,12 @@ namespace IxmeZo.Standard
 		/// </summary>
 		/// <param name="serialNumber">The serial number string of the bom row to get.</param>
 		/// <returns>If found, An <see cref="IBomRow"/> object; otherwise, <paramref name="serialNumber"/> null value.</returns>
-		public IBomRow this[string serialNumber] => _bomRows.SingleOrDefault(row => ((BomRow)row).SerialNumber == serialNumber);
+		public IBomRow this[string serialNumber] => _bomRows.SingleOrDefault(row => row.SerialNumber == serialNumber);
 
 		/// <summary>
 		/// Gets all serial numbers in the <see cref="Bom"/> collection.
 		/// </summary>
-		public string[] SerialNumbers => (from row in _bomRows select ((BomRow) row).SerialNumber)
+		public string[] SerialNumbers => (from row in _bomRows select row.SerialNumber)
 			.OrderBy(n => n, new NaturalCompare())
 			.ToArray();
 
@@ -61,7 +61,7 @@ namespace IxmeZo.Standard
 		{
 			// A serial number that is already present is ignored, so each serial number maps to at
 			// most one row, one Xrecord and one block reference.
-			if (_bomRows.Any(row => string.Equals(((BomRow) row).SerialNumber, newNumber)))
+			if (_bomRows.Any(row => string.Equals(row.SerialNumber, newNumber)))
 			{
 				return;
 			}
@@ -154,7 +154,7 @@ namespace IxmeZo.Standard
 		{
 			// Nothing is erased when the serial number is unknown or the row dictionary was never
 			// created.
-			if (!(_bomRows.FirstOrDefault(row => string.Equals(((BomRow) row).SerialNumber, serialNumber)) is BomRow row) ||
+			if (!(_bomRows.FirstOrDefault(row => string.Equals(row.SerialNumber, serialNumber)) is BomRow row) ||
 				!BomId.IsValid)
 			{
 				return;

@@ -279,7 +279,7 @@ namespace IxmeZo.Standard
         private IList<ObjectId> PrepareValidEntityIds()
         {
             return _bomRows.Where(r => ((BomRow) r).EntityId.IsValid)
-                .OrderBy(r => ((BomRow) r).SerialNumber, new NaturalCompare()).Select(r => ((BomRow) r).EntityId).ToList();
+                .OrderBy(r => r.SerialNumber, new NaturalCompare()).Select(r => ((BomRow) r).EntityId).ToList();
         }
 
         #endregion
