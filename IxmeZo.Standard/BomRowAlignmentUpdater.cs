@@ -68,29 +68,29 @@ namespace IxmeZo.Standard
                 return (null, null);
             }
 
-            var valuesDict = reference.GetXDataForApplication("HC_BOMRECORDER")?.AsArray();
+            var values = reference.GetXDataForApplication("HC_BOMRECORDER")?.AsArray();
 
             double? width = null;
             double? height = null;
             // Index 0 is the application name, and the pairs follow it as tag at odd and value at
             // even positions. With no xdata, the loop does not run.
-            for (int index = 1; index < valuesDict?.Length / 2 + 1; index++)
+            for (int index = 1; index < values?.Length / 2 + 1; index++)
             {
-                if (valuesDict[index * 2 - 1].TypeCode != (int)DxfCode.ExtendedDataAsciiString
-                    && valuesDict[index * 2].TypeCode != (int)DxfCode.ExtendedDataReal)
+                if (values[index * 2 - 1].TypeCode != (int)DxfCode.ExtendedDataAsciiString
+                    && values[index * 2].TypeCode != (int)DxfCode.ExtendedDataReal)
                 {
                     continue;
                 }
 
-                var str = valuesDict[index * 2 - 1].Value.ToString();
-                var val = valuesDict[index * 2].Value.ToString();
+                var tag = values[index * 2 - 1].Value.ToString();
+                var value = values[index * 2].Value.ToString();
                 // Values are parsed from their string form, and later duplicate tags overwrite
                 // earlier ones.
-                if (str == "DEFWIDTH" && double.TryParse(val, out var w))
+                if (tag == "DEFWIDTH" && double.TryParse(value, out var w))
                 {
                     width = w;
                 }
-                else if (str == "DEFTEXTHEIGHT" && double.TryParse(val, out var h))
+                else if (tag == "DEFTEXTHEIGHT" && double.TryParse(value, out var h))
                 {
                     height = h;
                 }

@@ -32,9 +32,9 @@ namespace IxmeZo.Standard
                 {
                     Code = split[0],
                     Name = split[1],
-                    ColorIndex = int.TryParse(split[2], out var index) ? index : 0,
+                    ColorIndex = int.TryParse(split[2], out var colorIndex) ? colorIndex : 0,
                     LineType = split[3],
-                    LineWeight = double.TryParse(split[4], out var a) ? a : 0
+                    LineWeight = double.TryParse(split[4], out var lineWeight) ? lineWeight : 0
                 });
             }
 

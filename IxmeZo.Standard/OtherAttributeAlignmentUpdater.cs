@@ -55,11 +55,11 @@ namespace IxmeZo.Standard
 
             // Falls back to CENTER unless HC_XDATA_ALIGN holds an integer followed by a string.
             var defaultAlignment = "CENTER";
-            var valuesDict = definition.GetXDataForApplication("HC_XDATA_ALIGN")?.AsArray();
-            if (valuesDict?.Length >= 3 && valuesDict[1].TypeCode == (int)DxfCode.ExtendedDataInteger16
-                && valuesDict[2].TypeCode == (int)DxfCode.ExtendedDataAsciiString)
+            var values = definition.GetXDataForApplication("HC_XDATA_ALIGN")?.AsArray();
+            if (values?.Length >= 3 && values[1].TypeCode == (int)DxfCode.ExtendedDataInteger16
+                && values[2].TypeCode == (int)DxfCode.ExtendedDataAsciiString)
             {
-                defaultAlignment = valuesDict[2].Value.ToString();
+                defaultAlignment = values[2].Value.ToString();
             }
 
             return (definition.Position, definition.AlignmentPoint, defaultAlignment);
