@@ -140,12 +140,12 @@ namespace IxmeZo.Standard
                     // The entities are split into at most FixedCount columns, and every column but
                     // the last holds the ceiling share. With 10 rows and 3 columns this gives 4, 4, 2;
                     // with 4 rows and 3 columns, 2, 2.
-                    var colums = Math.Min(count, FixedCount);
-                    var halfCount = (int)Math.Ceiling(count / (double)colums);
-                    colums = (int)Math.Ceiling(count / (double)halfCount);
-                    for (var i = 0; i < colums; i++)
+                    var columns = Math.Min(count, FixedCount);
+                    var rows = (int)Math.Ceiling(count / (double)columns);
+                    columns = (int)Math.Ceiling(count / (double)rows);
+                    for (var i = 0; i < columns; i++)
                     {
-                        result.Add(i < colums - 1 ? halfCount : count - (halfCount * i));
+                        result.Add(i < columns - 1 ? rows : count - (rows * i));
                     }
                     break;
                 }
