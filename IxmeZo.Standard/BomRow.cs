@@ -180,8 +180,7 @@ namespace IxmeZo.Standard
             // The xdata is rebuilt from all cells, not just the edited ones, so the stored record
             // always holds the full row.
             var newXData = ((Bom)this.Parent).HeaderNames.MakeXDataForBomRow(this._items);
-            var database = RowId.Database;
-            using (var trans = database.TransactionManager.StartTransaction())
+            using (var trans = RowId.Database.TransactionManager.StartTransaction())
             {
                 this.UpdatePaperGroupExtensionDictionary(trans, newXData);
                 if (paper.IsMainPaper) this.UpdateHcBomDic(trans, newXData);

@@ -11,12 +11,7 @@ namespace IxmeZo.Standard
     {
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            Handle handle;
-            if (value is Handle h)
-            {
-                handle = h;
-            }
-            else
+            if (!(value is Handle handle))
             {
                 // Values that are not Handles write nothing.
                 return;
@@ -28,8 +23,7 @@ namespace IxmeZo.Standard
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             // Unparsable or null values read back as Handle 0.
-            var v = long.TryParse(reader.Value?.ToString(), out var id) ? id : 0;
-            return new Handle(v);
+            return new Handle(long.TryParse(reader.Value?.ToString(), out var id) ? id : 0);
         }
 
         public override bool CanConvert(Type objectType)
